@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using cs_limit_no_decimal;
-using milaren.Functions;
 
 namespace PayrollClass
 {

@@ -219,9 +219,9 @@ namespace PayrollClass{
   
     //putline
     public void putLine(string buff){
-      // Environment.NewLine is "\r\n" on Windows, which matches the CR LF pair that readBytes
+      // Upload files end each line with CR LF on every platform, the pair that readBytes
       // splits on.
-      byte[] b = stringToByte(buff + Environment.NewLine);
+      byte[] b = stringToByte(buff + "\r\n");
 		    this.put(b, 0, b.Length);
     }
 

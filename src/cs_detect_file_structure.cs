@@ -785,6 +785,7 @@ namespace PayrollClass
                                         _numeric_line_record = nointeger + _lr_account_number;
 
                                         PayrollClass.company_code = PayrollClass.firstcompany;
+                                        _lr_payroll_date = PayrollClass.firstdate;
 
                                         // A 16-digit account is routed to the cash-card insert
                                         // path; 10 and 12 digits go to the payroll path.
@@ -975,11 +976,7 @@ namespace PayrollClass
                                         else
                                         {
                                             _lr_last_name = line.Substring(40, 20).Trim();
-                                            // The fixed-width first name starts at column 58 for
-                                            // every variant, so on 80-character lines it overlaps
-                                            // the last 2 characters of the 20-character last-name
-                                            // field.
-                                            _lr_first_name = line.Substring(58, line.Length - 58).Trim();
+                                            _lr_first_name = line.Substring(60, line.Length - 60).Trim();
                                             _lr_fullname = _lr_last_name + ", " + _lr_first_name;
                                         }
                                     }
@@ -1021,7 +1018,7 @@ namespace PayrollClass
                                         else
                                         {
                                             _lr_last_name = line.Substring(46, 20).Trim();
-                                            _lr_first_name = line.Substring(58, line.Length - 58).Trim();
+                                            _lr_first_name = line.Substring(66, line.Length - 66).Trim();
                                             _lr_fullname = _lr_last_name + ", " + _lr_first_name;
                                         }
                                     }
@@ -1083,14 +1080,15 @@ namespace PayrollClass
                                 {
                                     // Codes other than 052/323/099 never reach here because
                                     // is_valid_detail_code rejected them above. For 099 this sets
-                                    // the declared record count from columns 28 to 37.
+                                    // the declared record count from the last 10 columns (28 to 37,
+                                    // or 30 to 39 on a 40-character trailer).
                                     if (Convert.ToInt32(line.Substring(0, 3)) == 99)
                                     {
                                         _lr_account_number = string.Empty;
                                         _lr_last_name = string.Empty;
                                         _lr_first_name = string.Empty;
                                         _lr_fullname = string.Empty;
-                                        _tr_grand_total_record = line.Substring(28, 10);
+                                        _tr_grand_total_record = line.Substring(line.Length - 10, 10);
                                         PayrollClass.has_trailer = true;
                                     }
                                 }
@@ -1238,10 +1236,7 @@ namespace PayrollClass
 
                                 _lr_code = line.Substring(0, 3);
 
-                                // The first line only seeds the session branch and company.
-                                // Because of the else-if chain, a first line coded 323 skips
-                                // account and name parsing and is filed with the values still held
-                                // from earlier.
+                                // In BRANCH mode the first line seeds the session branch and company.
                                 if (PayrollClass.run_mode == "BRANCH" && iLines == 1)
                                 {
                                     PayrollClass.branch_code = _lr_branch_code;
@@ -1249,7 +1244,7 @@ namespace PayrollClass
 
                                 }
 
-                                else if (line.Substring(0, 3) == "323")
+                                if (line.Substring(0, 3) == "323")
                                 {
                                     _lr_account_number = line.Substring(28, 16);
 
@@ -1332,10 +1327,7 @@ namespace PayrollClass
                                     }
                                     else
                                     {
-                                        // A rejected 323 line goes to the payroll error table,
-                                        // which labels it TransCode 052 and pads the account to 12
-                                        // digits, unlike the 052 path above.
-                                        insert_record_err_to_table(dt_err);
+                                        insert_record_err_to_table_cash(dt_err);
                                     }
 
                                 }
@@ -1614,6 +1606,7 @@ namespace PayrollClass
                         _numeric_line_record = nointeger + _lr_account_number;
 
                         PayrollClass.company_code = PayrollClass.firstcompany;
+                        _lr_payroll_date = PayrollClass.firstdate;
                         PayrollClass.branch_code = PayrollClass.firstbranch;
 
                         // Missing fields only trigger a message box per row; the row is still
@@ -1713,6 +1706,7 @@ namespace PayrollClass
                         _numeric_line_record = nointeger + _lr_account_number;
 
                         PayrollClass.company_code = PayrollClass.firstcompany;
+                        _lr_payroll_date = PayrollClass.firstdate;
                         PayrollClass.branch_code = PayrollClass.firstbranch;
 
                         if (_lr_account_number == "" || _lr_first_name == "" || _lr_last_name == "" || _lr_net_amount == "")

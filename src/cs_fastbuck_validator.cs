@@ -313,8 +313,7 @@ namespace PayrollClass
                     fb_v_lastname = this.validate_detail_last_name();
                     fb_v_firstname = this.validate_detail_first_name();
                 }
-
-                if (Convert.ToInt32(detail_code) == 323)
+                else if (Convert.ToInt32(detail_code) == 323)
                 {
                     fb_v_accountno = this.validate_detail_account_number_cash();
                     fb_v_lastname = this.validate_detail_last_name();
@@ -419,8 +418,7 @@ namespace PayrollClass
                     fb_v_lastname = this.validate_detail_last_name();
                     fb_v_firstname = this.validate_detail_first_name();
                 }
-
-                if (Convert.ToInt32(detail_code) == 323)
+                else if (Convert.ToInt32(detail_code) == 323)
                 {
                     fb_v_accountno = this.validate_detail_account_number_cash();
                     fb_v_lastname = this.validate_detail_last_name();
@@ -622,7 +620,7 @@ namespace PayrollClass
             }
             if (Convert.ToInt32(this.detail_code) == 99)
             {
-                if (this.line_value.Length <= 38)
+                if (this.line_value.Length <= 40)
                 {
                     return string.Empty;
                 }
@@ -637,7 +635,8 @@ namespace PayrollClass
         }
 
         /// <summary>
-        /// Same as validate_line_value, except that code 52 lines are limited to 40 characters.
+        /// Same as validate_line_value, except that code 52 lines are limited to 40 characters
+        /// and code 99 lines to 38.
         /// </summary>
         private string validate_line_value_cash()
         {

@@ -1,0 +1,106 @@
+using System.Data;
+using System.IO;
+using System.Linq;
+using Xunit;
+using static PayrollClass.Tests.payroll_test_helper;
+
+namespace PayrollClass.Tests
+{
+    /// <summary>
+    /// Upload files written from a loaded table with PayrollClass.export_to_file, and read back.
+    /// </summary>
+    public class export_tests
+    {
+        static DataTable load_comma_file(string company)
+        {
+            setup("CLIENT", "TXT", company: company);
+            return load(write_file("export_in.txt",
+                comma52(company, "1500.50", "1234567892", "DELA CRUZ", "JUAN"),
+                comma52(company, "250.25", "2345678916", "SANTOS", "MARIA"),
+                comma99(company, "1750.75", 2))).Tables["dtPayroll"];
+        }
+
+        static string[] written_lines(string path)
+        {
+            string text = File.ReadAllText(path);
+            Assert.EndsWith("\r\n", text);
+            string[] lines = text.Substring(0, text.Length - 2).Split(new[] { "\r\n" }, System.StringSplitOptions.None);
+            Assert.DoesNotContain(lines, l => l.Contains("\n") || l.Contains("\r"));
+            return lines;
+        }
+
+        [Fact]
+        public void export_to_file_writes_fixed_width_ups_lines_with_their_trailer()
+        {
+            DataTable dt = load_comma_file("1234");
+            string path = Path.Combine(Path.GetTempPath(), "payroll_tests", "out.ups");
+            PayrollClass.export_to_file.export_to_file(dt, path);
+
+            string[] lines = written_lines(path);
+            Assert.Equal(3, lines.Length);
+            Assert.Equal("052" + "0001" + "01234" + mdy + cents(150050) + "0000001234567892" + name_fields("DELA CRUZ", "JUAN"), lines[0]);
+            Assert.Equal(86, lines[1].Length);
+            Assert.Equal("099" + "0001" + "01234" + mdy + cents(175075) + "0000000002", lines[2]);
+        }
+
+        [Fact]
+        public void export_to_file2_writes_comma_lines_to_csv()
+        {
+            DataTable dt = load_comma_file("1234");
+            string path = Path.Combine(Path.GetTempPath(), "payroll_tests", "out.csv");
+            PayrollClass.export_to_file.export_to_file2(dt, path);
+
+            Assert.Equal(new[] {
+                "52,01234," + ymd + ",1500.50,1234567892,DELA CRUZ,JUAN",
+                "52,01234," + ymd + ",250.25,2345678916,SANTOS,MARIA",
+                "99,1234," + ymd + ",1750.75,2,," }, written_lines(path));
+        }
+
+        [Fact]
+        public void export_to_file_cash_writes_98_character_323_lines()
+        {
+            DataTable dt = load_comma_file("1234");
+            string path = Path.Combine(Path.GetTempPath(), "payroll_tests", "out.ccc");
+            PayrollClass.export_to_file.export_to_file_cash(dt, path);
+
+            string[] lines = written_lines(path);
+            Assert.Equal("323" + "001" + "1234" + mdy + cents(150050) + "0000001234567892" + new string(' ', 14) + name_fields("DELA CRUZ", "JUAN"), lines[0]);
+            Assert.Equal(98, lines[1].Length);
+            Assert.StartsWith("099" + "001" + "1234" + mdy + cents(175075), lines[2]);
+        }
+
+        [Fact]
+        public void a_written_txt_file_loads_again_with_the_same_rows()
+        {
+            DataTable dt = load_comma_file("01234");
+            string path = Path.Combine(Path.GetTempPath(), "payroll_tests", "again.txt");
+            PayrollClass.export_to_file.export_to_file2(dt, path);
+            written_lines(path);
+
+            setup("CLIENT", "TXT", company: "01234");
+            DataSet ds = load(path);
+            Assert.Equal(column(dt, "AccountNo"), column(ds.Tables["dtPayroll"], "AccountNo"));
+            Assert.Equal(column(dt, "Amount"), column(ds.Tables["dtPayroll"], "Amount"));
+            Assert.Empty(ds.Tables["dtPayroll_err"].Rows);
+        }
+
+        [Fact]
+        public void wide_ups_lines_with_a_40_character_trailer_load_in_both_modes()
+        {
+            foreach (string run_mode in new[] { "CLIENT", "BRANCH" })
+            {
+                setup(run_mode, "UPS", branch: "0001", company: "01234");
+                string head = "052" + "0001" + "01234" + mdy;
+                DataSet ds = load(write_file("wide.ups",
+                    head + cents(150050) + "1234567890123454" + name_fields("DELA CRUZ SANTIAGO", "JUAN"),
+                    head + cents(25025) + "4000000000000019" + name_fields("SANTOS", "MARIA"),
+                    "099" + "0001" + "01234" + mdy + cents(175075) + "0000000002"));
+
+                DataTable dt = ds.Tables["dtPayroll"];
+                Assert.Equal(new[] { "1234567890123454", "4000000000000019" }, column(dt, "AccountNo"));
+                Assert.Equal(new[] { "DELA CRUZ SANTIAGO, JUAN", "SANTOS, MARIA" }, column(dt, "emp_name"));
+                Assert.Empty(ds.Tables["dtPayroll_err"].Rows);
+            }
+        }
+    }
+}

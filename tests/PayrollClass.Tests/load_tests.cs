@@ -1,0 +1,147 @@
+using System.Data;
+using Xunit;
+using static PayrollClass.Tests.payroll_test_helper;
+
+namespace PayrollClass.Tests
+{
+    /// <summary>
+    /// One load a layout, through load_fastbuck_record as the host program calls it.
+    /// </summary>
+    public class load_tests
+    {
+        [Fact]
+        public void comma_layout_loads_its_52_lines()
+        {
+            setup("CLIENT", "TXT");
+            DataSet ds = load(write_file("comma.txt", comma_file_lines()));
+
+            DataTable dt = ds.Tables["dtPayroll"];
+            Assert.Equal(new[] { "1234567892", "2345678916" }, column(dt, "AccountNo"));
+            Assert.Equal(new[] { "1,500.50", "250.25" }, column(dt, "Amount"));
+            Assert.Equal(pay_date.ToString("MM/dd/yyyy"), dt.Rows[0]["Date"]);
+            Assert.Equal("DELA CRUZ,JUAN", dt.Rows[0]["emp_name"]);
+            Assert.Empty(ds.Tables["dtPayroll_err"].Rows);
+        }
+
+        [Fact]
+        public void four_column_csv_loads_as_exc_rows()
+        {
+            setup("CLIENT", "CSV");
+            DataSet ds = load(write_file("list.csv", "1234567892,DELA CRUZ,JUAN,1500.50", "2345678916,SANTOS,MARIA,250.25"));
+
+            Assert.Equal("EXC_FILE", PayrollClass.fastback_input_type);
+            Assert.Equal(new[] { "1234567892", "2345678916" }, column(ds.Tables["dtPayroll"], "AccountNo"));
+            Assert.Equal(new[] { "1,500.50", "250.25" }, column(ds.Tables["dtPayroll"], "Amount"));
+            Assert.Equal(pay_date.ToString("MM/dd/yyyy"), ds.Tables["dtPayroll"].Rows[0]["Date"]);
+        }
+
+        [Fact]
+        public void ups_layout_pads_accounts_and_reads_the_names_after_the_last_name_field()
+        {
+            setup("CLIENT", "UPS");
+            string head = "052" + "001" + "1234" + mdy;
+            DataSet ds = load(write_file("pay.ups",
+                head + cents(150050) + "123456789018" + name_fields("DELACRUZ-VILLANUEVAS", "JUAN"),
+                head + cents(25025) + "2345678916" + name_fields("SANTOS", "MARIA"),
+                "099" + "001" + "1234" + mdy + cents(175075) + "0000000002"));
+
+            DataTable dt = ds.Tables["dtPayroll"];
+            Assert.Equal(new[] { "0000123456789018", "0000002345678916" }, column(dt, "AccountNo"));
+            Assert.Equal(new[] { "1,500.50", "250.25" }, column(dt, "Amount"));
+            Assert.Equal(new[] { "DELACRUZ-VILLANUEVAS, JUAN", "SANTOS, MARIA" }, column(dt, "emp_name"));
+            Assert.Empty(ds.Tables["dtPayroll_err"].Rows);
+        }
+
+        static string ccc323(string company, long amount, string account, string last, string first)
+        {
+            return "323" + "001" + company + mdy + cents(amount) + account + new string(' ', 14) + name_fields(last, first);
+        }
+
+        [Fact]
+        public void ccc_layout_loads_its_323_lines()
+        {
+            setup("CLIENT", "CCC", txn_mode: "CASHCARD");
+            DataSet ds = load(write_file("cash.ccc",
+                ccc323("1234", 150050, "1234567890123454", "DELA CRUZ", "JUAN"),
+                ccc323("1234", 25025, "4000000000000019", "SANTOS", "MARIA"),
+                "099" + "001" + "1234" + mdy + cents(175075) + "0000000002"));
+
+            DataTable dt = ds.Tables["dtPayroll"];
+            Assert.Equal(new[] { "1234567890123454", "4000000000000019" }, column(dt, "AccountNo"));
+            Assert.Equal(new[] { "1,500.50", "250.25" }, column(dt, "Amount"));
+            Assert.Equal(new[] { "DELA CRUZ, JUAN", "SANTOS, MARIA" }, column(dt, "emp_name"));
+        }
+
+        [Fact]
+        public void ccc_layout_in_branch_mode_keeps_its_first_line_and_files_rejects_as_323()
+        {
+            setup("BRANCH", "CCC", txn_mode: "CASHCARD");
+            DataSet ds = load(write_file("branch.ccc",
+                ccc323("1234", 150050, "1234567890123454", "DELA CRUZ", "JUAN"),
+                ccc323("5678", 25025, "4000000000000019", "SANTOS", "MARIA"),
+                ccc323("1234", 10000, "4000000000000019", "REYES", "ANA"),
+                "099" + "001" + "1234" + mdy + cents(185075) + "0000000003"));
+
+            Assert.Equal(new[] { "1234567890123454", "4000000000000019" }, column(ds.Tables["dtPayroll"], "AccountNo"));
+            DataRow rejected = ds.Tables["dtPayroll_err"].Rows[0];
+            Assert.Equal("323", rejected["TransCode"]);
+            Assert.Equal("250.25", rejected["Amount"]);
+            Assert.StartsWith("Invalid Company Code!", rejected["Error"].ToString());
+        }
+
+        [Fact]
+        public void pde_layout_loads_its_credit()
+        {
+            setup("CLIENT", "PDE");
+            DataSet ds = load(write_file("pay.pde",
+                "00" + "1234567890123",
+                "1" + "1234567892" + "00000150050",
+                "9" + new string('0', 22) + "00001"));
+
+            DataTable dt = ds.Tables["dtPayroll"];
+            Assert.Equal("PDE_FILE", PayrollClass.fastback_input_type);
+            Assert.Equal(new[] { "1234567892" }, column(dt, "AccountNo"));
+            Assert.Equal(new[] { "1,500.50" }, column(dt, "Amount"));
+            Assert.Equal(pay_date.ToString("MM/dd/yyyy"), dt.Rows[0]["Date"]);
+        }
+
+        [Fact]
+        public void empty_file_gives_empty_tables_and_the_blank_message()
+        {
+            setup("CLIENT", "UPS");
+            DataSet ds = load(write_file("blank.ups"));
+
+            Assert.Empty(ds.Tables["dtPayroll"].Rows);
+            Assert.Empty(ds.Tables["dtPayroll_err"].Rows);
+            Assert.Contains(messages, m => m.StartsWith("BLANK UPS FILE DETECTED"));
+        }
+
+        [Fact]
+        public void unknown_layout_and_missing_trailer_are_reported()
+        {
+            setup("CLIENT", "TXT");
+            Assert.StartsWith("INVALID FILE STRUCTURE", load_raw(write_file("hello.txt", "HELLO WORLD")).get_error_message);
+
+            setup("CLIENT", "TXT");
+            PayrollClass payroll = load_raw(write_file("notrailer.txt", comma52("1234", "100.00", "1234567892", "DELA CRUZ", "JUAN")));
+            Assert.Contains("no Trailer Record", payroll.get_error_message);
+        }
+
+        [Fact]
+        public void excel_sheets_load_through_the_oledb_loaders()
+        {
+            setup("CLIENT", "XLS");
+            DataSet ds = load(data_file("pay.xls"));
+            Assert.Equal(new[] { "1,500.50", "250.25" }, column(ds.Tables["dtPayroll"], "Amount"));
+            Assert.Equal(pay_date.ToString("MM/dd/yyyy"), ds.Tables["dtPayroll"].Rows[0]["Date"]);
+            DataRow rejected = ds.Tables["dtPayroll_err"].Rows[0];
+            Assert.Equal("1234567899", rejected["AccountNo"]);
+            Assert.Contains("Invalid Account Number!", rejected["Error"].ToString());
+
+            setup("CLIENT", "XLS", txn_mode: "CASHCARD");
+            ds = load(data_file("cash.xls"));
+            Assert.Equal(new[] { "1234567890123454", "4000000000000019" }, column(ds.Tables["dtPayroll"], "AccountNo"));
+            Assert.Equal(new[] { "323" }, column(ds.Tables["dtPayroll_err"], "TransCode"));
+        }
+    }
+}
