@@ -14,10 +14,7 @@ namespace PayrollClass.Tests
         static DataTable load_comma_file(string company)
         {
             setup("CLIENT", "TXT", company: company);
-            return load(write_file("export_in.txt",
-                comma52(company, "1500.50", "1234567892", "DELA CRUZ", "JUAN"),
-                comma52(company, "250.25", "2345678916", "SANTOS", "MARIA"),
-                comma99(company, "1750.75", 2))).Tables["dtPayroll"];
+            return load(write_file("export_in.txt", comma_file_lines(company))).Tables["dtPayroll"];
         }
 
         static string[] written_lines(string path)
@@ -33,7 +30,7 @@ namespace PayrollClass.Tests
         public void export_to_file_writes_fixed_width_ups_lines_with_their_trailer()
         {
             DataTable dt = load_comma_file("1234");
-            string path = Path.Combine(Path.GetTempPath(), "payroll_tests", "out.ups");
+            string path = output_path("out.ups");
             PayrollClass.export_to_file.export_to_file(dt, path);
 
             string[] lines = written_lines(path);
@@ -47,7 +44,7 @@ namespace PayrollClass.Tests
         public void export_to_file2_writes_comma_lines_to_csv()
         {
             DataTable dt = load_comma_file("1234");
-            string path = Path.Combine(Path.GetTempPath(), "payroll_tests", "out.csv");
+            string path = output_path("out.csv");
             PayrollClass.export_to_file.export_to_file2(dt, path);
 
             Assert.Equal(new[] {
@@ -60,7 +57,7 @@ namespace PayrollClass.Tests
         public void export_to_file_cash_writes_98_character_323_lines()
         {
             DataTable dt = load_comma_file("1234");
-            string path = Path.Combine(Path.GetTempPath(), "payroll_tests", "out.ccc");
+            string path = output_path("out.ccc");
             PayrollClass.export_to_file.export_to_file_cash(dt, path);
 
             string[] lines = written_lines(path);
@@ -73,7 +70,7 @@ namespace PayrollClass.Tests
         public void a_written_txt_file_loads_again_with_the_same_rows()
         {
             DataTable dt = load_comma_file("01234");
-            string path = Path.Combine(Path.GetTempPath(), "payroll_tests", "again.txt");
+            string path = output_path("again.txt");
             PayrollClass.export_to_file.export_to_file2(dt, path);
             written_lines(path);
 

@@ -45,9 +45,14 @@ namespace PayrollClass.Tests
         public static string write_file(string name, params string[] lines)
         {
             // A loader keeps its input file open, so each write takes a new name.
-            string path = Path.Combine(folder, ++file_count + "_" + name);
+            string path = output_path(++file_count + "_" + name);
             File.WriteAllText(path, string.Concat(lines.Select(l => l + "\r\n")));
             return path;
+        }
+
+        public static string output_path(string name)
+        {
+            return Path.Combine(folder, name);
         }
 
         public static string data_file(string name)
@@ -87,12 +92,12 @@ namespace PayrollClass.Tests
             return "99," + company + "," + ymd + "," + total + "," + count + ",,";
         }
 
-        public static string[] comma_file_lines()
+        public static string[] comma_file_lines(string company = "1234")
         {
             return new[] {
-                comma52("1234", "1500.50", "1234567892", "DELA CRUZ", "JUAN"),
-                comma52("1234", "250.25", "2345678916", "SANTOS", "MARIA"),
-                comma99("1234", "1750.75", 2) };
+                comma52(company, "1500.50", "1234567892", "DELA CRUZ", "JUAN"),
+                comma52(company, "250.25", "2345678916", "SANTOS", "MARIA"),
+                comma99(company, "1750.75", 2) };
         }
 
         public static string name_fields(string last, string first)
