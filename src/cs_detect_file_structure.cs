@@ -2025,7 +2025,7 @@ namespace PayrollClass
                     }
                     else
                     {
-                        date_readble = DateTime.ParseExact(date_readble, "MM/dd/yy", CultureInfo.InvariantCulture, DateTimeStyles.None).ToString();
+                        date_readble = DateTime.ParseExact(date_readble, "MM/dd/yy", CultureInfo.InvariantCulture, DateTimeStyles.None).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                     }
                 }
             }

@@ -23,6 +23,7 @@ namespace PayrollClass
             PayrollClass.branch_code = PayrollClass.firstbranch = args[3];
             PayrollClass.company_code = PayrollClass.firstcompany = args[4];
             PayrollClass.firstdate = args[5];
+            PayrollClass.payroll_date = PayrollClass.payroll_date_scr = DateTime.ParseExact(args[5], "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
             PayrollClass.txnMode = args.Length > 6 ? args[6] : "PAYWISE";
             PayrollClass.extensionname = new io_file().getFileExtension(input_path).ToUpper();
             PayrollClass.source_file = input_path;

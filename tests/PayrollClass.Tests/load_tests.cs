@@ -49,6 +49,7 @@ namespace PayrollClass.Tests
             Assert.Equal(new[] { "0000123456789018", "0000002345678916" }, column(dt, "AccountNo"));
             Assert.Equal(new[] { "1,500.50", "250.25" }, column(dt, "Amount"));
             Assert.Equal(new[] { "DELACRUZ-VILLANUEVAS, JUAN", "SANTOS, MARIA" }, column(dt, "emp_name"));
+            Assert.Equal(pay_date.ToString("MM/dd/yyyy"), dt.Rows[0]["Date"]);
             Assert.Empty(ds.Tables["dtPayroll_err"].Rows);
         }
 
