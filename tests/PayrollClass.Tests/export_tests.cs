@@ -80,24 +80,5 @@ namespace PayrollClass.Tests
             Assert.Equal(column(dt, "Amount"), column(ds.Tables["dtPayroll"], "Amount"));
             Assert.Empty(ds.Tables["dtPayroll_err"].Rows);
         }
-
-        [Fact]
-        public void wide_ups_lines_with_a_40_character_trailer_load_in_both_modes()
-        {
-            foreach (string run_mode in new[] { "CLIENT", "BRANCH" })
-            {
-                setup(run_mode, "UPS", branch: "0001", company: "01234");
-                string head = "052" + "0001" + "01234" + mdy;
-                DataSet ds = load(write_file("wide.ups",
-                    head + cents(150050) + "1234567890123454" + name_fields("DELA CRUZ SANTIAGO", "JUAN"),
-                    head + cents(25025) + "4000000000000019" + name_fields("SANTOS", "MARIA"),
-                    "099" + "0001" + "01234" + mdy + cents(175075) + "0000000002"));
-
-                DataTable dt = ds.Tables["dtPayroll"];
-                Assert.Equal(new[] { "1234567890123454", "4000000000000019" }, column(dt, "AccountNo"));
-                Assert.Equal(new[] { "DELA CRUZ SANTIAGO, JUAN", "SANTOS, MARIA" }, column(dt, "emp_name"));
-                Assert.Empty(ds.Tables["dtPayroll_err"].Rows);
-            }
-        }
     }
 }

@@ -43,7 +43,7 @@ namespace PayrollClass.Tests
             DataSet ds = load(write_file("pay.ups",
                 head + cents(150050) + "123456789018" + name_fields("DELACRUZ-VILLANUEVAS", "JUAN"),
                 head + cents(25025) + "2345678916" + name_fields("SANTOS", "MARIA"),
-                "099" + "001" + "1234" + mdy + cents(175075) + "0000000002"));
+                fixed99("001", "1234", 175075, 2)));
 
             DataTable dt = ds.Tables["dtPayroll"];
             Assert.Equal(new[] { "0000123456789018", "0000002345678916" }, column(dt, "AccountNo"));
@@ -51,6 +51,25 @@ namespace PayrollClass.Tests
             Assert.Equal(new[] { "DELACRUZ-VILLANUEVAS, JUAN", "SANTOS, MARIA" }, column(dt, "emp_name"));
             Assert.Equal(pay_date.ToString("MM/dd/yyyy"), dt.Rows[0]["Date"]);
             Assert.Empty(ds.Tables["dtPayroll_err"].Rows);
+        }
+
+        [Fact]
+        public void wide_ups_lines_with_a_40_character_trailer_load_in_both_modes()
+        {
+            foreach (string run_mode in new[] { "CLIENT", "BRANCH" })
+            {
+                setup(run_mode, "UPS", branch: "0001", company: "01234");
+                string head = "052" + "0001" + "01234" + mdy;
+                DataSet ds = load(write_file("wide.ups",
+                    head + cents(150050) + "1234567890123454" + name_fields("DELA CRUZ SANTIAGO", "JUAN"),
+                    head + cents(25025) + "4000000000000019" + name_fields("SANTOS", "MARIA"),
+                    fixed99("0001", "01234", 175075, 2)));
+
+                DataTable dt = ds.Tables["dtPayroll"];
+                Assert.Equal(new[] { "1234567890123454", "4000000000000019" }, column(dt, "AccountNo"));
+                Assert.Equal(new[] { "DELA CRUZ SANTIAGO, JUAN", "SANTOS, MARIA" }, column(dt, "emp_name"));
+                Assert.Empty(ds.Tables["dtPayroll_err"].Rows);
+            }
         }
 
         static string ccc323(string company, long amount, string account, string last, string first)
@@ -65,7 +84,7 @@ namespace PayrollClass.Tests
             DataSet ds = load(write_file("cash.ccc",
                 ccc323("1234", 150050, "1234567890123454", "DELA CRUZ", "JUAN"),
                 ccc323("1234", 25025, "4000000000000019", "SANTOS", "MARIA"),
-                "099" + "001" + "1234" + mdy + cents(175075) + "0000000002"));
+                fixed99("001", "1234", 175075, 2)));
 
             DataTable dt = ds.Tables["dtPayroll"];
             Assert.Equal(new[] { "1234567890123454", "4000000000000019" }, column(dt, "AccountNo"));
@@ -81,7 +100,7 @@ namespace PayrollClass.Tests
                 ccc323("1234", 150050, "1234567890123454", "DELA CRUZ", "JUAN"),
                 ccc323("5678", 25025, "4000000000000019", "SANTOS", "MARIA"),
                 ccc323("1234", 10000, "4000000000000019", "REYES", "ANA"),
-                "099" + "001" + "1234" + mdy + cents(185075) + "0000000003"));
+                fixed99("001", "1234", 185075, 3)));
 
             Assert.Equal(new[] { "1234567890123454", "4000000000000019" }, column(ds.Tables["dtPayroll"], "AccountNo"));
             DataRow rejected = ds.Tables["dtPayroll_err"].Rows[0];

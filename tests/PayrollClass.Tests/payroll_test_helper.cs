@@ -92,6 +92,11 @@ namespace PayrollClass.Tests
             return "99," + company + "," + ymd + "," + total + "," + count + ",,";
         }
 
+        public static string fixed99(string branch, string company, long total, int count)
+        {
+            return "099" + branch + company + mdy + cents(total) + count.ToString().PadLeft(10, '0');
+        }
+
         public static string[] comma_file_lines(string company = "1234")
         {
             return new[] {
