@@ -170,8 +170,9 @@ namespace PayrollClass{
         readBytes(b, 0, 1);
 
       // A line ends only at a CR followed by LF. A CR that is not followed by LF is dropped, and
-      // LF on its own is kept as an ordinary character. So "A\r\nB" yields "A", then "B".
-      if(EOF || (is_cr && b[0] == (int)0x0a)) break; //eof or new line
+      // LF on its own is kept as an ordinary character. So "A\r\nB" yields "A", then "B". An
+      // empty line is passed over, so null means end of file only.
+      if(EOF || (is_cr && b[0] == (int)0x0a)){ if(EOF || sb.Length > 0) break; is_cr = false; } //eof or new line
             else if(b[0] == (int)0x0d){
                 is_cr = true;
             }else{
@@ -288,8 +289,8 @@ namespace PayrollClass{
   
     public string byteArrayToString(byte[] b, int index, int count){
 	    char[] c = new char[count];
-      System.Text.Encoding.Default.GetChars(b, index, count, c, 0);
-      return new string(c);
+      int decoded = System.Text.Encoding.Default.GetChars(b, index, count, c, 0);
+      return new string(c, 0, decoded);
     }
 
     //declare enum

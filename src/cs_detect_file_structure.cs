@@ -206,18 +206,17 @@ namespace PayrollClass
             }
         }
         /// <summary>
-        /// Reads and writes the record counter, the same field as get_total_record_count, not the
-        /// amount total.
+        /// Reads and writes the running amount total of the detail lines.
         /// </summary>
         public string get_total_record_amount
         {
             get
             {
-                return _chk_total_record_per_line;
+                return _chk_total_amount_per_line;
             }
             set
             {
-                _chk_total_record_per_line = value;
+                _chk_total_amount_per_line = value;
             }
         }
         public string get_error_message
@@ -563,6 +562,8 @@ namespace PayrollClass
             {
                 if (reader.open_input(file_path))
                 {
+                    try
+                    {
                     while (is_loop)
                     {
                         line = reader.readLine();
@@ -576,7 +577,7 @@ namespace PayrollClass
                             _lr_exact_line_record = line;
                             split_str = line.Split(',');
                             
-                            // Checked before the length checks, so a blank line or any other
+                            // Checked before the length checks, so a line of spaces or any other
                             // leading value ends the load as an invalid structure.
                             if (split_str[0].ToString() != "52" && split_str[0].ToString() != "99")
                             {
@@ -721,6 +722,11 @@ namespace PayrollClass
 
                         }
                     }
+                    }
+                    finally
+                    {
+                        reader.close_input();
+                    }
                 }
             }
             }
@@ -741,6 +747,8 @@ namespace PayrollClass
             {
                 if (reader.open_input(file_path))
                 {
+                    try
+                    {
                     while (is_loop)
                     {
                         line = reader.readLine();
@@ -807,6 +815,7 @@ namespace PayrollClass
                             }
                             catch
                             {
+                                error_msg = "INVALID FILE STUCTURE.";
                                 MessageBox.Show("INVALID FILE STUCTURE.");
                                 return;
                             }
@@ -816,6 +825,11 @@ namespace PayrollClass
                             is_loop = false;
                             break;
                         }
+                    }
+                    }
+                    finally
+                    {
+                        reader.close_input();
                     }
                 }
             }
@@ -847,6 +861,8 @@ namespace PayrollClass
             {
                 if (reader.open_input(file_path))
                 {
+                    try
+                    {
                     while (is_loop)
                     {
                         line = reader.readLine();
@@ -1005,7 +1021,7 @@ namespace PayrollClass
                                     {
                                         if (_array_of_csv_value.Length == 2)
                                         {
-                                            _array_of_account_name = _array_of_csv_value[0].Substring(38).Split(',');
+                                            _array_of_account_name = _array_of_csv_value[0].Substring(46).Split(',');
                                             _lr_last_name = _array_of_account_name[0];
                                             _lr_first_name = _array_of_csv_value[1];
                                             if (_lr_first_name.Trim() == string.Empty)
@@ -1030,13 +1046,18 @@ namespace PayrollClass
                                 }
                                 else if (line.Substring(0, 3) == "323")
                                 {
-                                    // Cash-card accounts are always 16 digits at column 28.
+                                    // Cash-card lines use the 3/4/6/12 columns, and their accounts
+                                    // are always 16 digits at column 28.
+                                    _lr_branch_code = line.Substring(3, 3);
+                                    _lr_company_code = line.Substring(6, 4);
+                                    _lr_payroll_date = line.Substring(10, 6);
+                                    _lr_net_amount = line.Substring(16, 12);
                                     _lr_account_number = line.Substring(28, 16);
                                     if (_numeric_line_record.Length == 44)
                                     {
                                         if (_array_of_csv_value.Length == 2)
                                         {
-                                            _array_of_account_name = _array_of_csv_value[0].Substring(40).Split(',');
+                                            _array_of_account_name = _array_of_csv_value[0].Substring(44).Split(',');
                                             _lr_last_name = _array_of_account_name[0];
                                             _lr_first_name = _array_of_csv_value[1];
                                             if (_lr_first_name.Trim() == string.Empty)
@@ -1048,7 +1069,7 @@ namespace PayrollClass
                                         else
                                         {
                                             _lr_last_name = line.Substring(58, 20).Trim();
-                                            _lr_first_name = line.Substring(78, 20).Trim();
+                                            _lr_first_name = line.Substring(78, line.Length - 78).Trim();
                                             _lr_fullname = _lr_last_name + ", " + _lr_first_name;
                                         }
 
@@ -1163,6 +1184,11 @@ namespace PayrollClass
                             break;
                         }
                     }
+                    }
+                    finally
+                    {
+                        reader.close_input();
+                    }
                 }
             }
         }
@@ -1184,6 +1210,8 @@ namespace PayrollClass
             {
                 if (reader.open_input(file_path))
                 {
+                    try
+                    {
                     while (is_loop)
                     {
                         line = reader.readLine();
@@ -1252,7 +1280,7 @@ namespace PayrollClass
                                     {
                                         if (_array_of_csv_value.Length == 2)
                                         {
-                                            _array_of_account_name = _array_of_csv_value[0].Substring(40).Split(',');
+                                            _array_of_account_name = _array_of_csv_value[0].Substring(44).Split(',');
                                             _lr_last_name = _array_of_account_name[0];
                                             _lr_first_name = _array_of_csv_value[1];
                                             if (_lr_first_name.Trim() == string.Empty)
@@ -1264,7 +1292,7 @@ namespace PayrollClass
                                         else
                                         {
                                             _lr_last_name = line.Substring(58, 20).Trim();
-                                            _lr_first_name = line.Substring(78, 20).Trim();
+                                            _lr_first_name = line.Substring(78, line.Length - 78).Trim();
                                             _lr_fullname = _lr_last_name + ", " + _lr_first_name;
                                         }
 
@@ -1371,6 +1399,11 @@ namespace PayrollClass
                             break;
                         }
                     }
+                    }
+                    finally
+                    {
+                        reader.close_input();
+                    }
                 }
             }
         }
@@ -1393,6 +1426,8 @@ namespace PayrollClass
             {
                 if (reader.open_input(file_path))
                 {
+                    try
+                    {
                     while (is_loop)
                     {
                         line = reader.readLine();
@@ -1401,8 +1436,8 @@ namespace PayrollClass
                         class_msg.post_back_msg("READING FILE RECORD NUMBER: " + (iLines - 2));
                         if (line != null)
                         {
-                            // Lines starting with any other character are ignored. An empty line
-                            // throws on Substring(0, 1) before this test.
+                            // Lines starting with any other character are ignored. Empty lines never
+                            // get here, as readLine passes over them.
                             if (line.Substring(0, 1) == "0" || line.Substring(0, 1) == "1" || line.Substring(0, 1) == "9")
                             {
                                 PayrollClass.is_ups_with_csv_accountname = false;
@@ -1541,6 +1576,11 @@ namespace PayrollClass
 
                         }
                     }
+                    }
+                    finally
+                    {
+                        reader.close_input();
+                    }
                 }
             }
         }
@@ -1587,13 +1627,15 @@ namespace PayrollClass
                     DataSet DataPayCount = new DataSet();
                     count.Fill(DataPayCount);
 
-                    // The loop bound is count(F4), which skips blank amounts, while the data rows
-                    // include them. A sheet with gaps in F4 therefore drops its last rows.
+                    // count(F4) skips blank amounts, while the data rows include them, so each
+                    // blank amount met moves the loop bound one row on; rows after the last amount
+                    // are left out.
                     int getcount = int.Parse(DataPayCount.Tables[0].Rows[0][0].ToString());
                     PayrollClass.linecount = getcount;
 
                     for (int i = 0; i < getcount; i++)
                     {
+                        if (ds.Tables[0].Rows[i][3] == DBNull.Value) getcount++;
                         _lr_account_number = ds.Tables[0].Rows[i][0].ToString();
                         PayrollClass.getaccount = _lr_account_number;
                         _lr_last_name = ds.Tables[0].Rows[i][1].ToString();
@@ -1636,8 +1678,9 @@ namespace PayrollClass
                 }
                 catch (System.Exception ex)
                 {
-                    // Any failure (provider missing, locked file, bad row) ends the load. Rows
-                    // added before the failure stay in the tables.
+                    // Any failure (provider missing, locked file, bad row) ends the load and is
+                    // reported through error_msg, so the caller drops the rows added before it.
+                    error_msg = ex.Message;
                     MessageBox.Show(ex.Message + ex.StackTrace);
                 }
             }
@@ -1694,6 +1737,8 @@ namespace PayrollClass
 
                     for (int i = 0; i < getcount; i++)
                     {
+                        // As in the payroll loader, a blank account moves the bound one row on.
+                        if (ds.Tables[0].Rows[i][0] == DBNull.Value) getcount++;
                         _lr_account_number = ds.Tables[0].Rows[i][0].ToString();
                         PayrollClass.getaccount = _lr_account_number;
                         _lr_last_name = ds.Tables[0].Rows[i][1].ToString();
@@ -1731,6 +1776,7 @@ namespace PayrollClass
                 }
                 catch
                 {
+                    error_msg = "Wrong File Format";
                     MessageBox.Show("Wrong File Format");
                 }
             }
@@ -1997,8 +2043,7 @@ namespace PayrollClass
         /// <summary>
         /// Turns a stored date into display form. CSV/EXC/XLS/PDE dates are yyyyMMdd and become
         /// "MM/dd/yyyy" text. Other layouts (UPS/CCC) use MMddyy, which is parsed and rendered
-        /// through DateTime.ToString, so the output follows the current culture. For example,
-        /// "031524" gives 03/15/2024 plus a midnight time.
+        /// the same way. For example, "031524" gives 03/15/2024.
         /// </summary>
         private string convert_date_to_readable_form(string date_to_parse)
         {
@@ -2155,8 +2200,8 @@ namespace PayrollClass
                 {
                     if (actual_line_record.Length != 78 && actual_line_record.Length != 80 && actual_line_record.Length != 86)
                     {
-                        // A detail with a comma-separated name has a variable length, so only the
-                        // 78/80/86 totals are mapped and other lengths fall through unchecked.
+                        // A detail with a comma-separated name has a variable length, so its
+                        // numeric part is sized by how far the digits run: 46, 40 or 38.
                         if(!PayrollClass.is_ups_with_csv_accountname)
                         {
                             _line_error_message = _line_error_message + "detail line record length must be 78, 80 or 86." + System.Environment.NewLine;
@@ -2166,14 +2211,18 @@ namespace PayrollClass
                         }
                         else
                         {
-                            if ((actual_line_record.Length == 78 || actual_line_record.Length == 80))
-                            {
-                                return actual_line_record.Substring(0, 40).ToString();
-                            }
-                            else if (actual_line_record.Length == 86)
+                            if (actual_line_record.Length > 46 && return_valid_numeric_line_record(actual_line_record.Substring(0, 46)))
                             {
                                 return actual_line_record.Substring(0, 46).ToString();
+                            }
+                            else if (actual_line_record.Length > 40 && return_valid_numeric_line_record(actual_line_record.Substring(0, 40)))
+                            {
+                                return actual_line_record.Substring(0, 40).ToString();
 
+                            }
+                            else if (actual_line_record.Length > 38 && return_valid_numeric_line_record(actual_line_record.Substring(0, 38)))
+                            {
+                                return actual_line_record.Substring(0, 38).ToString();
                             }
                             
                         }
@@ -2230,15 +2279,16 @@ namespace PayrollClass
                         }
                         else
                         {
-                            // With a comma-separated name on a 323 line, the first 40 characters
+                            // With a comma-separated name on a 323 line, the first 44 characters
                             // are returned without a numeric check.
-                            return actual_line_record.Substring(0, 40).ToString();
+                            return actual_line_record.Substring(0, 44).ToString();
                         }                      
 
 
 
                     }
-                    if (actual_line_record.Length == 98)
+                    // A 96-character line has the same 44 numeric columns and a shorter first name.
+                    if (actual_line_record.Length == 98 || actual_line_record.Length == 96)
                     {
                         get_lin = actual_line_record.Substring(0, 44);
                         if (!return_valid_numeric_line_record(get_lin))
@@ -2267,9 +2317,8 @@ namespace PayrollClass
         }
 
         /// <summary>
-        /// PDE counterpart: checks minimum lengths for header (13), credit and trailer (28) and
-        /// returns the leading digits (12, 22 or 27 characters). A credit line between 13 and 22
-        /// characters returns empty with no message.
+        /// PDE counterpart: checks minimum lengths for header (13), credit (22) and trailer (28)
+        /// and returns the leading digits (12, 22 or 27 characters).
         /// </summary>
         private string construc_numeric_line_pde_record(string actual_line_record)
         {
@@ -2296,13 +2345,13 @@ namespace PayrollClass
 
                 if (actual_line_record.Substring(0, 1) == "1")
                 {
-                    if (actual_line_record.Length >= 23)
+                    if (actual_line_record.Length >= 22)
                     {
                         get_lin = actual_line_record.Substring(0, 22);
                     }
-                    if (actual_line_record.Length < 13)
+                    if (actual_line_record.Length < 22)
                     {
-                        _line_error_message = _line_error_message + "transaction line record length must be aleast 23." + System.Environment.NewLine;
+                        _line_error_message = _line_error_message + "transaction line record length must be aleast 22." + System.Environment.NewLine;
                         _line_error_message = _line_error_message + "actual transaction line record length: " + actual_line_record.Length + System.Environment.NewLine;
                         _line_error_message = _line_error_message + "actual transaction line record: '" + actual_line_record + "'" + System.Environment.NewLine + System.Environment.NewLine;
                         return string.Empty;
@@ -2428,7 +2477,7 @@ namespace PayrollClass
                                     format_desc = "UPS_FILE";
                                 }
                             }
-                            else if (split_str.Length <= 3 && Convert.ToInt32(line.Substring(0, 2)) == 0)
+                            else if (split_str.Length <= 3 && line.Substring(0, 2) == "00")
                             {
                                 if (cs_validator.is_valid_detail_pde_code(line.Substring(0, 2)) == string.Empty)
                                 {
@@ -2485,7 +2534,6 @@ namespace PayrollClass
                 // convert_date_to_readable_form reads it to choose between yyyyMMdd and MMddyy
                 // dates.
                 _input_format_desc = format_desc;
-                reader.close_input();
                 return format_desc;
                 }
             catch(Exception x)
@@ -2494,8 +2542,10 @@ namespace PayrollClass
             }
             finally
             {
+                // Closed on every way out, the blank-file return and a failed read included.
                 if (reader != null)
                 {
+                    if (reader.isReadable) reader.close_input();
                     reader = null;
                 }
                 

@@ -64,6 +64,11 @@ namespace PayrollClass
                        PayrollClass.extensionname       ="TXT" ;
                        PayrollClass.fastback_input_type ="CSV_FILE";
                 }
+                if (xpath.EndsWith(".CSV")==true || xpath.EndsWith(".csv")==true)
+                {  
+                      PayrollClass.extensionname       ="CSV";
+                      PayrollClass.fastback_input_type ="EXC_FILE";
+                } 
                 if (xpath.EndsWith(".UPS")==true || xpath.EndsWith(".ups")==true)
                 {  
 	                   PayrollClass.extensionname       ="UPS";
@@ -82,6 +87,8 @@ namespace PayrollClass
             	// including the totals record, happens only when this open succeeds.
             	if (open_output(path_and_file,0)) // open the file
             	{         
+            		          try
+            		          {
             		          irows=0;
             		          while (irows <= dt.Rows.Count-1)
                               {				 
@@ -178,9 +185,13 @@ namespace PayrollClass
                               }
                              #endregion
              
-                              // Closing is needed to finish the output; an exception raised
-                              // mid-loop skips this step.
-                              close_output();
+                              }
+                              finally
+                              {
+                                  // Closing is needed to finish the output, so it runs even when
+                                  // a row throws mid-loop.
+                                  close_output();
+                              }
             	}// end of file open
             }
         }
@@ -215,6 +226,11 @@ namespace PayrollClass
                    PayrollClass.extensionname       ="TXT" ;
                    PayrollClass.fastback_input_type ="CSV_FILE";
             }
+            if (xpath.EndsWith(".CSV") || xpath.EndsWith(".csv"))
+            {  
+                  PayrollClass.extensionname       ="CSV";
+                  PayrollClass.fastback_input_type ="EXC_FILE";
+            } 
             // .CCC takes the role that .UPS has in the regular export and selects the fixed-width
             // cash layout.
             if (xpath.EndsWith(".CCC")||xpath.EndsWith(".ccc"))
@@ -231,6 +247,8 @@ namespace PayrollClass
 	
             if (open_output(path_and_file,0)) // open the file
             {         
+            		  try
+            		  {
             		  irows=0;
             		  while (irows <= dt.Rows.Count-1)
                       {				 
@@ -320,7 +338,11 @@ namespace PayrollClass
                       }
                      #endregion
      
-                      close_output();
+                      }
+                      finally
+                      {
+                          close_output();
+                      }
             	}// end of file open
             }
         }
@@ -374,6 +396,8 @@ namespace PayrollClass
 		
             if (open_output(path_and_file,0)) // open the file
             {         
+            		  try
+            		  {
             		  irows=0;
             		  while (irows <= dt.Rows.Count-1)
                       {				 
@@ -421,11 +445,10 @@ namespace PayrollClass
                       #region TRAILER
                       if (xpath.EndsWith(".TXT")==true || xpath.EndsWith(".txt")==true)
                       { 
-                            // Unlike the detail records, this totals record writes the company
-                            // code unpadded, so its width follows whatever length company_code
-                            // holds.
+                            // Like the detail records, this totals record pads the company code
+                            // to five digits.
                             putLine( "99,"
-                                         +PayrollClass.company_code
+                                         +PayrollClass.company_code.PadLeft(5,'0')
                                           +","+ PayrollClass.payroll_date.ToString("yyyyMMdd") 
                                           +"," + PayrollClass.input_validator.convert_amount_to_fixed_len(sum_total.ToString()) 
                                           +"," + PayrollClass.input_validator.convert_total_record_ctr(sumctr.ToString())   
@@ -435,7 +458,7 @@ namespace PayrollClass
                       else if (xpath.EndsWith(".CSV")==true || xpath.EndsWith(".csv")==true)
                       {       
                         putLine( "99,"
-                                      + PayrollClass.company_code
+                                      + PayrollClass.company_code.PadLeft(5,'0')
                                       +"," + PayrollClass.payroll_date.ToString("yyyyMMdd") 
                                       +"," + PayrollClass.input_validator.convert_amount_to_fixed_len(sum_total.ToString()) 
                                       +"," + PayrollClass.input_validator.convert_total_record_ctr(sumctr.ToString())   
@@ -456,7 +479,11 @@ namespace PayrollClass
                       }
                       #endregion
      
-                      close_output();
+                      }
+                      finally
+                      {
+                          close_output();
+                      }
             	}// end of file open
             }
         }
@@ -505,6 +532,8 @@ namespace PayrollClass
 
             if (open_output(path_and_file,0)) // open the file
             {         
+                        try
+                        {
                         irows=0;
                         while (irows <= dt.Rows.Count-1)
                         {				 
@@ -589,7 +618,11 @@ namespace PayrollClass
                         }
                         #endregion
      
-                        close_output();
+                        }
+                        finally
+                        {
+                            close_output();
+                        }
             	}// end of file open
             }
         }

@@ -1513,7 +1513,7 @@ namespace PayrollClass
                         }
                         if ((Convert.ToInt64(acct.Substring(0, 6))) == 0)
                         {
-                            acct = acct.Substring(8, 10);
+                            acct = acct.Substring(2, 10);
                         }
 
                     }
@@ -1660,6 +1660,8 @@ namespace PayrollClass
                 }
                 else
                 {
+                    // One or two digits are cents alone, so "5" becomes "0.05".
+                    amt = amt.PadLeft(3, '0');
                     return Convert.ToDouble(amt.Substring(0, amt.Length - 2)).ToString().Replace(".0", " ").Trim() + '.' + amt.Substring((amt.Length - 2), 2);
                 }
             }
@@ -1713,7 +1715,7 @@ namespace PayrollClass
                  }
                  if ((Convert.ToInt64(accountno.Substring(0, 6))) == 0)
                  {
-                     accountno = accountno.Substring(8, 10);
+                     accountno = accountno.Substring(2, 10);
                  }
 
              }

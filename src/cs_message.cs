@@ -26,12 +26,12 @@ namespace PayrollClass
 
       	/// <summary>
       	/// Stores the message upper-cased for handlers to read, then raises the event; with no
-      	/// subscriber the handler is null and the call throws.
+      	/// subscriber there is no one to raise it to.
       	/// </summary>
       	public void post_back_msg(string msg)
 		{
                 msg_returned    = msg.ToUpper();
-                postbackmsg_handler();
+                if (postbackmsg_handler != null) postbackmsg_handler();
 		}//end
 	}
     public delegate void post_message();

@@ -50,7 +50,18 @@ namespace PayrollClass.Tests
             Assert.Equal(new[] {
                 "52,01234," + ymd + ",1500.50,1234567892,DELA CRUZ,JUAN",
                 "52,01234," + ymd + ",250.25,2345678916,SANTOS,MARIA",
-                "99,1234," + ymd + ",1750.75,2,," }, written_lines(path));
+                "99,01234," + ymd + ",1750.75,2,," }, written_lines(path));
+        }
+
+        [Fact]
+        public void export_to_file_writes_comma_lines_to_csv_after_a_ups_export()
+        {
+            DataTable dt = load_comma_file("1234");
+            PayrollClass.export_to_file.export_to_file(dt, output_path("first.ups"));
+            string path = output_path("then.csv");
+            PayrollClass.export_to_file.export_to_file(dt, path);
+
+            Assert.Equal("52,01234," + ymd + ",1500.50,1234567892,DELA CRUZ,JUAN", written_lines(path)[0]);
         }
 
         [Fact]

@@ -17,6 +17,7 @@ namespace PayrollClass.Tests
     {
         public static readonly List<string> messages = new List<string>();
         public static readonly cs_message msg = new cs_message();
+        public static readonly post_message record = () => messages.Add(msg.msg_returned);
         public static readonly DateTime pay_date = DateTime.Today.AddDays(7);
         public static readonly string ymd = pay_date.ToString("yyyyMMdd");
         public static readonly string mdy = pay_date.ToString("MMddyy");
@@ -25,7 +26,7 @@ namespace PayrollClass.Tests
 
         static payroll_test_helper()
         {
-            cs_message.postbackmsg += () => messages.Add(msg.msg_returned);
+            cs_message.postbackmsg += record;
             Directory.CreateDirectory(folder);
         }
 
@@ -44,7 +45,7 @@ namespace PayrollClass.Tests
 
         public static string write_file(string name, params string[] lines)
         {
-            // A loader keeps its input file open, so each write takes a new name.
+            // Each write takes a new name, so no test reads a file that another wrote.
             string path = output_path(++file_count + "_" + name);
             File.WriteAllText(path, string.Concat(lines.Select(l => l + "\r\n")));
             return path;

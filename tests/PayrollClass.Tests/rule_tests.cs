@@ -18,6 +18,9 @@ namespace PayrollClass.Tests
                 Assert.True(validator.account_validator(account), account);
             }
             Assert.False(validator.account_validator("1234567899"));
+            Assert.True(validator.account_validator("0000000000000019"));
+            PayrollClass.fastback_input_type = "CSV_FILE";
+            Assert.Equal("0000000019", validator.convert_account_to_fixed_len("0000000000000019"));
 
             Assert.True(validator.account_validator_cash("1234567890123454"));
             Assert.False(validator.account_validator_cash("1234567892"));
