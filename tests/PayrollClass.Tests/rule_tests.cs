@@ -65,6 +65,8 @@ namespace PayrollClass.Tests
             Assert.StartsWith("INVALID DATE ON FILE.", validator.execute_fastbuck_validator());
             validator.detail_paydate = ymd;
             Assert.Equal(string.Empty, validator.execute_fastbuck_validator());
+            validator.detail_account_number = "1234567899";
+            Assert.Contains("Invalid Account Number!", validator.execute_fastbuck_validator_cash());
         }
 
         [Fact]
