@@ -79,7 +79,7 @@ namespace PayrollClass.Tests
             string head = "052" + "001" + "1234" + mdy;
             DataSet ds = load(write_file("mixed.txt",
                 head + cents(150050) + "2345678916" + name_fields("SANTOS", "MARIA"),
-                "323" + "001" + "1234" + mdy + cents(25025) + "1234567890123454" + new string(' ', 14) + name_fields("DELA CRUZ", "JUAN"),
+                ccc323("1234", 25025, "1234567890123454", "DELA CRUZ", "JUAN"),
                 head + cents(10000) + "123456789018" + "REYES,ANA",
                 head + cents(5000) + "1234567892" + "CRUZ,LEA",
                 fixed99("001", "1234", 190075, 4)));
