@@ -149,13 +149,13 @@ namespace PayrollClass{
     public int readBytes(byte[] b, int offset, int count){
       // The end-of-file flag is set only when Read returns 0. A short read of fewer than count
       // bytes does not set it.
-      int dummy = bsin.Read(b, offset, count);      
+      int bytes_read = bsin.Read(b, offset, count);      
       
-      if(dummy == (int)0){
+      if(bytes_read == 0){
         eof = true;
       }
     
-      return dummy;
+      return bytes_read;
     }
   
     private string readBytes(){
@@ -172,8 +172,8 @@ namespace PayrollClass{
       // A line ends only at a CR followed by LF. A CR that is not followed by LF is dropped, and
       // LF on its own is kept as an ordinary character. So "A\r\nB" yields "A", then "B". An
       // empty line is passed over, so null means end of file only.
-      if(EOF || (is_cr && b[0] == (int)0x0a)){ if(EOF || sb.Length > 0) break; is_cr = false; } //eof or new line
-            else if(b[0] == (int)0x0d){
+      if(EOF || (is_cr && b[0] == 0x0a)){ if(EOF || sb.Length > 0) break; is_cr = false; } //eof or new line
+            else if(b[0] == 0x0d){
                 is_cr = true;
             }else{
                 // Each byte becomes one char with the same numeric value, so 0xE9 becomes U+00E9.
@@ -194,12 +194,12 @@ namespace PayrollClass{
       try
       {
         if(input_mode == (int)access_modes.TEXT){
-          string dummy = srin.ReadLine();      
-		  if(dummy == null) {
+          string line = srin.ReadLine();      
+		  if(line == null) {
             eof = true;
           }
 
-	  return dummy;
+	  return line;
         }else{
           return readBytes();
         }
