@@ -47,7 +47,7 @@ namespace PayrollClass
             // check that follows can pass and the real write can go ahead.
             if (!exist(path_and_file) )
             {
-				if (open_output(path_and_file,0)) // create the file if it doesnt exist
+				if (open_output(path_and_file,(int)write_modes.CREATE)) // create the file if it doesnt exist
                     close_output();
             }
 
@@ -85,7 +85,7 @@ namespace PayrollClass
 		
             	// Opening in mode 0 here comes after the creation step above, and the whole write,
             	// including the totals record, happens only when this open succeeds.
-            	if (open_output(path_and_file,0)) // open the file
+            	if (open_output(path_and_file,(int)write_modes.CREATE)) // open the file
             	{         
             		          try
             		          {
@@ -213,7 +213,7 @@ namespace PayrollClass
         path_and_file    =paths;
         if (!exist(path_and_file) )
         {
-            if (open_output(path_and_file,0)) // create the file if it doesnt exist
+            if (open_output(path_and_file,(int)write_modes.CREATE)) // create the file if it doesnt exist
                 close_output();
         }
 
@@ -245,7 +245,7 @@ namespace PayrollClass
                    PayrollClass.fastback_input_type ="XLS_FILE";
             } 
 	
-            if (open_output(path_and_file,0)) // open the file
+            if (open_output(path_and_file,(int)write_modes.CREATE)) // open the file
             {         
             		  try
             		  {
@@ -365,7 +365,7 @@ namespace PayrollClass
         path_and_file    =paths;
         if (!exist(path_and_file) )
         {
-            if (open_output(path_and_file,0)) // create the file if it doesnt exist
+            if (open_output(path_and_file,(int)write_modes.CREATE)) // create the file if it doesnt exist
                 close_output();
         }
 
@@ -394,7 +394,7 @@ namespace PayrollClass
 
        
 		
-            if (open_output(path_and_file,0)) // open the file
+            if (open_output(path_and_file,(int)write_modes.CREATE)) // open the file
             {         
             		  try
             		  {
@@ -503,7 +503,7 @@ namespace PayrollClass
         path_and_file    =paths;
         if (!exist(path_and_file) )
         {
-            if (open_output(path_and_file,0)) // create the file if it doesnt exist
+            if (open_output(path_and_file,(int)write_modes.CREATE)) // create the file if it doesnt exist
                 close_output();
         }
 
@@ -530,7 +530,7 @@ namespace PayrollClass
 
 
 
-            if (open_output(path_and_file,0)) // open the file
+            if (open_output(path_and_file,(int)write_modes.CREATE)) // open the file
             {         
                         try
                         {
