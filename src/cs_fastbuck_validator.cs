@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Data;
 using System.Globalization;
-using PayrollClass;
 
 namespace PayrollClass
 {
@@ -941,22 +940,18 @@ namespace PayrollClass
         {
             try
             {
-                DateTime trailer_paydate;
-                string fb_v_date_format;
-                string fb_v_date_format_1, fb_v_date_format_2, fb_v_date_format_3;
+                DateTime line_paydate;
                 // This runs before the numeric check, so a bad date on line 1 throws into the
                 // catch and leaves payroll_date unchanged.
                 if (line_number == 1)
                 {
                     if (PayrollClass.fastback_input_type == "UPS_FILE" || PayrollClass.fastback_input_type == "CCC_FILE")
                     {
-                        fb_v_date_format = this.detail_paydate;
-                        PayrollClass.payroll_date = DateTime.ParseExact(fb_v_date_format, "MMddyy", CultureInfo.InvariantCulture);
+                        PayrollClass.payroll_date = DateTime.ParseExact(this.detail_paydate, "MMddyy", CultureInfo.InvariantCulture);
                     }
                     else
                     {
-                        fb_v_date_format = this.detail_paydate;
-                        PayrollClass.payroll_date = DateTime.ParseExact(fb_v_date_format, "yyyyMMdd", CultureInfo.InvariantCulture);
+                        PayrollClass.payroll_date = DateTime.ParseExact(this.detail_paydate, "yyyyMMdd", CultureInfo.InvariantCulture);
                     }
 
                 }
@@ -968,19 +963,16 @@ namespace PayrollClass
 
                 if (PayrollClass.fastback_input_type == "UPS_FILE")
                 {
-                    fb_v_date_format_1 = this.detail_paydate;
-                    trailer_paydate = DateTime.ParseExact(fb_v_date_format_1, "MMddyy", CultureInfo.InvariantCulture);
+                    line_paydate = DateTime.ParseExact(this.detail_paydate, "MMddyy", CultureInfo.InvariantCulture);
 
                 }
                 else if (PayrollClass.fastback_input_type == "CCC_FILE")
                 {
-                    fb_v_date_format_2 = this.detail_paydate;
-                    trailer_paydate = DateTime.ParseExact(fb_v_date_format_2, "MMddyy", CultureInfo.InvariantCulture);
+                    line_paydate = DateTime.ParseExact(this.detail_paydate, "MMddyy", CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    fb_v_date_format_3 = this.detail_paydate;
-                    trailer_paydate = DateTime.ParseExact(fb_v_date_format_3, "yyyyMMdd", CultureInfo.InvariantCulture);
+                    line_paydate = DateTime.ParseExact(this.detail_paydate, "yyyyMMdd", CultureInfo.InvariantCulture);
 
                 }
 
@@ -993,14 +985,14 @@ namespace PayrollClass
                         return @"INVALID DATE ON FILE.  Payroll date must be equal to or greater than today's date." + Environment.NewLine +
                                @"Please advise client and request for a correct Payroll File.";
                     }
-                    if (trailer_paydate != PayrollClass.payroll_date)
+                    if (line_paydate != PayrollClass.payroll_date)
                     {
                         return "Invalid Date! It must be the same as the date on file!";
                     }
                 }
                 else
                 {
-                    if (trailer_paydate != PayrollClass.payroll_date)
+                    if (line_paydate != PayrollClass.payroll_date)
                     {    
                         return "Invalid Date! It must be the same as the date on file!";
                     }
@@ -1279,7 +1271,7 @@ namespace PayrollClass
             try
             {
 
-                long li = long.Parse(num);
+                long.Parse(num);
                 return true;
             }
             catch
@@ -1299,7 +1291,7 @@ namespace PayrollClass
             {
                 for (ctr = 0; ctr <= (num.Length - 1) ; ctr++)
                 {
-                    long li = long.Parse(num.Substring(ctr, 1));
+                    long.Parse(num.Substring(ctr, 1));
                 }
                 return true;
             }
@@ -1321,7 +1313,6 @@ namespace PayrollClass
                 {
                     return false;
                 }
-                double _amount = Convert.ToDouble(amt);
 
                 return true;
             }
@@ -1559,7 +1550,7 @@ namespace PayrollClass
             {
                 if (PayrollClass.fastback_input_type == "XLS_FILE")
                 {
-                    return acct = Int64.Parse(acct).ToString();
+                    return Int64.Parse(acct).ToString();
                 }
                 else
                 {
@@ -1591,9 +1582,7 @@ namespace PayrollClass
                 }
                 else
                 {
-                    string tempamt;
-                    tempamt = Convert.ToString(Convert.ToDouble(amt) * 100);
-                    return tempamt.PadLeft(12, '0');
+                    return Convert.ToString(Convert.ToDouble(amt) * 100).PadLeft(12, '0');
                 }
             }
             return string.Empty;
@@ -1619,9 +1608,7 @@ namespace PayrollClass
                 }
                 else
                 {
-                    string tempamt;
-                    tempamt = Convert.ToString(Convert.ToDouble(amt) * 100);
-                    return tempamt.PadLeft(12, '0');
+                    return Convert.ToString(Convert.ToDouble(amt) * 100).PadLeft(12, '0');
                 }
             }
             return string.Empty;
@@ -1635,9 +1622,7 @@ namespace PayrollClass
         {
             if (name != null)
             {
-                string _name = name;
-                string[] s = _name.Split(',');
-                return s;
+                return name.Split(',');
             }
             return null;
         }
@@ -1655,8 +1640,7 @@ namespace PayrollClass
                 double num = Convert.ToDouble(amt);
                 if (num < 1)
                 {
-                    double m = Convert.ToDouble(amt);
-                    return m.ToString();
+                    return num.ToString();
                 }
                 else
                 {
@@ -1679,7 +1663,6 @@ namespace PayrollClass
         {
             int oddvalue = 0;
             int evenvalue = 0;
-            int spvalue = 0;
             int lvvalue = 0;
             int mlvalue = 0;
             int mu3lvalue = 0;
@@ -1759,8 +1742,6 @@ namespace PayrollClass
                 }
 
                 if (oddvalue % 11 == 0) { return true; } 
-
-                if (oddvalue % 11 == 0) { return true; }
 
 
                 // Second 10-digit test: the fourth digit adds 6 times itself to the sum when it is
