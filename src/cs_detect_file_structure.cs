@@ -617,10 +617,7 @@ namespace PayrollClass
                                 _lr_account_number = split_str[4].ToString().Trim();
                                 // The decimal point is stripped so the concatenated line is all
                                 // digits. For example, "1234.50" becomes "123450".
-                                var nointeger = _lr_net_amount;
-                                nointeger = nointeger.Replace(".", "");
-
-                                _numeric_line_record = _lr_code + _lr_company_code + _lr_payroll_date +  nointeger  + _lr_account_number;
+                                _numeric_line_record = _lr_code + _lr_company_code + _lr_payroll_date + _lr_net_amount.Replace(".", "") + _lr_account_number;
 
                                 if (_lr_code == "52")
                                 {
@@ -788,9 +785,7 @@ namespace PayrollClass
                                         _lr_fullname = _lr_last_name.Trim() + "," + _lr_first_name.Trim();
                                         _lr_net_amount = split_str[3].ToString().Trim();
 
-                                        var nointeger = _lr_net_amount;
-                                        nointeger = nointeger.Replace(".", "");
-                                        _numeric_line_record = nointeger + _lr_account_number;
+                                        _numeric_line_record = _lr_net_amount.Replace(".", "") + _lr_account_number;
 
                                         PayrollClass.company_code = PayrollClass.firstcompany;
                                         _lr_payroll_date = PayrollClass.firstdate;
@@ -950,7 +945,6 @@ namespace PayrollClass
                                         _lr_branch_code = line.Substring(3, 3);
                                         _lr_company_code = line.Substring(6, 4);
                                         _lr_payroll_date = line.Substring(10, 6);
-                                        _lr_net_amount = line.Substring(16, 12);
                                         _lr_net_amount = line.Substring(16, 12);
                                     }
                                     if (_numeric_line_record.Length == 38)
@@ -1643,9 +1637,7 @@ namespace PayrollClass
                         _lr_fullname = _lr_last_name.Trim() + "," + _lr_first_name.Trim();
                         _lr_net_amount = ds.Tables[0].Rows[i][3].ToString();
 
-                        var nointeger = _lr_net_amount;
-                        nointeger = nointeger.Replace(".", "");
-                        _numeric_line_record = nointeger + _lr_account_number;
+                        _numeric_line_record = _lr_net_amount.Replace(".", "") + _lr_account_number;
 
                         PayrollClass.company_code = PayrollClass.firstcompany;
                         _lr_payroll_date = PayrollClass.firstdate;
@@ -1746,9 +1738,7 @@ namespace PayrollClass
                         _lr_fullname = _lr_last_name.Trim() + "," + _lr_first_name.Trim();
                         _lr_net_amount = ds.Tables[0].Rows[i][3].ToString();
 
-                        var nointeger = _lr_net_amount;
-                        nointeger = nointeger.Replace(".", "");
-                        _numeric_line_record = nointeger + _lr_account_number;
+                        _numeric_line_record = _lr_net_amount.Replace(".", "") + _lr_account_number;
 
                         PayrollClass.company_code = PayrollClass.firstcompany;
                         _lr_payroll_date = PayrollClass.firstdate;
@@ -1959,7 +1949,6 @@ namespace PayrollClass
         {
             System.Data.DataRow dr_new = dt_err.NewRow();
             
-            string _lr_account_number2 = _lr_account_number.PadLeft(12, '0');;
             // Excel rows carry no branch, company or date, so the session values are written
             // instead.
             if (PayrollClass.extensionname.ToUpper() == "XLS" || PayrollClass.extensionname.ToUpper() == "XLSX")
@@ -2147,13 +2136,11 @@ namespace PayrollClass
         }
         private string convert_account_actual_length(string account_no)
         {
-            string get_account_no;
             try
             {
                 if (account_no != null && account_no.Trim().Length > 0)
                 {
-                    get_account_no = Convert.ToInt64(account_no).ToString();
-                    return get_account_no;
+                    return Convert.ToInt64(account_no).ToString();
                 }
                 else
                 {
