@@ -83,7 +83,7 @@ namespace PayrollClass
                        PayrollClass.fastback_input_type ="XLS_FILE";
                 } 
 		
-            	// Opening in mode 0 here comes after the creation step above, and the whole write,
+            	// Opening in CREATE mode here comes after the creation step above, and the whole write,
             	// including the totals record, happens only when this open succeeds.
             	if (open_output(path_and_file,(int)write_modes.CREATE)) // open the file
             	{         
